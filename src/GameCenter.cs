@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class GameCenter : MonoBehaviour
+{
+   private void Awake()
+   {
+       DontDestroyOnLoad(gameObject);
+        Singleton<ConfigManager>.Instance.LoadAllFile();
+        Singleton<ModelManager>.Instance.LoadAllModel();
+   }
+   
+    void Start()
+    {
+        Singleton<UIManager>.Instance.OpenUI(PanelName.ChoosePanel);
+        
+    }
+    void Update()
+    {
+        
+    }
+}

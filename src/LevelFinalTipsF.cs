@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class LevelFinalTipsF : UIBase
+{
+    public Text text_coin;
+    public Button btn_three;
+    public Button btn_retry;
+    private void Start()
+    {
+        btn_retry.onClick.AddListener(() =>
+        {
+            Singleton<ConfigManager>.Instance.playerData.money += 50;
+            Singleton<MessageManager>.Instance.SendMessage(MessageType.StopLevel);
+        });
+        btn_three.onClick.AddListener(() =>
+        {
+            AdSdkMgr233.inst.ShowVideoAd(() =>
+            {
+                Singleton<ConfigManager>.Instance.playerData.money += 150;
+                Singleton<MessageManager>.Instance.SendMessage(MessageType.StopLevel);
+            },
+             () =>
+             {
+                 Toast.ShowText("完整观看视频才可获得奖励");
+             });
+        });
+    }
+
+    void Update()
+    {
+        
+    }
+    public override void Show()
+    {
+        base.Show();
+        transform.SetAsLastSibling();
+        AdSdkMgr233.inst.ShowInterstitialAd(() =>
+        {
+
+        }, () =>
+        {
+            Toast.ShowText("广告拉取失败");
+        });
+    }
+}
