@@ -54,7 +54,7 @@ public class ConfigManager : Singleton<ConfigManager>
       PlayerData playdata=new PlayerData();
       if (Util.FileExistInPersistent("playerdata"))
       {
-          Util.LoadFileFromPersistent<PlayerData>("playerdata",out playdata);
+          Util.LoadFileFromPersistent<PlayerData>("playerdata",ref playdata);
       }
       else
       {

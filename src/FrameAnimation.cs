@@ -130,7 +130,7 @@ public class FrameAnimation : MonoBehaviour
     /// </summary>
     /// <param name="name"></param>
     /// <param name="loop"></param>
-    public void playAnim(string name, bool loop,Action action)
+    public void playAnim(string name, bool loop,Action action = null)
     {
         // The indexer throws for an unregistered name. An empty sequence keeps the previous frames
         // but still restarts playback.

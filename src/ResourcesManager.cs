@@ -12,6 +12,15 @@ public partial class ResourcesManager : Singleton<ResourcesManager>
         return ResourcesLoad<T>(stringBuilder.ToString());
     }
 
+    public T ResourcesLoad<T>(string path) where T:Object
+    {
+        if (!keys.ContainsKey(path))
+        {
+            keys.Add(path, Resources.Load<T>(path));
+        }
+        return keys[path] as T;
+    }
+
     public void UnLoadAllResources()
     {
         Resources.UnloadUnusedAssets();

@@ -70,7 +70,7 @@ public class room : MonoBehaviour
         // mode never shows a result.
         switch (cas.transform.parent.gameObject.GetComponent<WaveController>().mode)
         {
-            case WaveController.Mode.Alone:
+            case Mode.Alone:
                 // istip makes the panel open once per defeat until RefreshToggle resets it.
                 if (hp <= 0 && istip)
                 {
@@ -78,7 +78,7 @@ public class room : MonoBehaviour
                     istip = false;
                 }
                 break;
-            case WaveController.Mode.Level:
+            case Mode.Level:
                 if (hp <= 0 && istip)
                 {
                     Singleton<UIManager>.Instance.OpenUI(PanelName.LevelFinalTipsF);
