@@ -18,4 +18,9 @@ public class GameCenter : MonoBehaviour
     {
         
     }
+
+    void OnApplicationQuit()
+    {
+        Util.SaveFileToPersistent("playerdata", Singleton<ConfigManager>.Instance.playerData);
+    }
 }
