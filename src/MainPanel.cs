@@ -103,7 +103,7 @@ public class MainPanel : UIBase
     private IEnumerator helpBoom()
     {
         yield return new WaitForSeconds(1);
-        for (int i = 0; i < Singleton<ConfigManager>.Instance.enemylist.Count; i++)
+        for (int i = Singleton<ConfigManager>.Instance.enemylist.Count - 1; i >= 0; i--)
         {
             Singleton<ConfigManager>.Instance.enemylist[i].GetComponent<Enemy>().BeAtt(30);
         }

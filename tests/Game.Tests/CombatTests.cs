@@ -117,6 +117,20 @@ public class CombatTests
     }
 
     [Fact]
+    public void AirStrike_HitsEveryEnemyEvenWhenOneDies()
+    {
+        Field();
+        ConfigManager.Instance.playerData.att = 16;
+        GameObject first = Enemy("lh"), second = Enemy("lh"), third = Enemy("l");
+        Engine.Step();
+        Engine.Click("btn_fire", 0);
+        Engine.Run(1.1f);
+        Assert.False(first);
+        Assert.False(second);
+        Assert.Equal((84 - 46) / 84f, Bar(third).fillAmount, 3);
+    }
+
+    [Fact]
     public void Soldiers_LostAreCountedAndLeaveTheField()
     {
         Field();
