@@ -143,7 +143,7 @@ public class enemybu : Enemy
 
         int att1 = att + Singleton<ConfigManager>.Instance.playerData.att;
         hp  -= att1;
-        if (hp <= 0)
+        if (hp <= 0 && hp + att1 > 0)
         {
             //杀死了一个人
             Singleton<ConfigManager>.Instance.enemylist.Remove(gameObject);

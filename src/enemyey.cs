@@ -172,7 +172,7 @@ public class enemyey : Enemy
 
         int att1 = att + Singleton<ConfigManager>.Instance.playerData.att;
         hp -= att1;
-        if (hp <= 0)
+        if (hp <= 0 && hp + att1 > 0)
         {
 
             //杀死了一个人

@@ -166,7 +166,7 @@ public class enemyly : Enemy
         base.BeAtt(att);
         int att1 = att + ConfigManager.Instance.playerData.att;
         hp -= att1;
-        if (hp <= 0)
+        if (hp <= 0 && hp + att1 > 0)
         {
             ConfigManager.Instance.enemylist.Remove(gameObject);
             ConfigManager.Instance.dieenemylist.Add(gameObject);

@@ -96,7 +96,7 @@ public class enemytz : Enemy
         base.BeAtt(att);
         int att1 = att + ConfigManager.Instance.playerData.att;
         hp -= att1;
-        if (hp <= 0)
+        if (hp <= 0 && hp + att1 > 0)
         {
             ConfigManager.Instance.enemylist.Remove(gameObject);//移除小黑
             ConfigManager.Instance.dieenemylist.Add(gameObject);

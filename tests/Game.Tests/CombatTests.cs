@@ -107,6 +107,7 @@ public class CombatTests
         Engine.Step();
         Assert.Equal((65 - 16) / 65f, Bar(enemy).fillAmount, 3);
         enemy.GetComponent<Enemy>().BeAtt(40);
+        enemy.GetComponent<Enemy>().BeAtt(40);
         Assert.DoesNotContain(enemy, ConfigManager.Instance.enemylist);
         Assert.Contains(enemy, ConfigManager.Instance.dieenemylist);
         Assert.Equal(1, ConfigManager.Instance.tzcount);
