@@ -37,6 +37,7 @@ public class WaveController : MonoBehaviour
 
     void ClearData()
     {
+        StopAllCoroutines();
         Singleton<ConfigManager>.Instance.InitCount();
 
         for (int i = 0; i < Singleton<ConfigManager>.Instance.playerlist.Count; i++)

@@ -354,6 +354,11 @@ namespace UnityEngine
         {
             Engine.coroutines.RemoveAll(c => c.routine == routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            Engine.coroutines.RemoveAll(c => ReferenceEquals(c.owner, this));
+        }
     }
 
     public sealed class Coroutine

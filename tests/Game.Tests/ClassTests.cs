@@ -232,6 +232,20 @@ public class ClassTests
     }
 
     [Fact]
+    public void Waves_StopComingWhenTheGameIsCleared()
+    {
+        Scene.Game();
+        Singleton<UIManager>.Instance.OpenUI(PanelName.MainPanel);
+        Singleton<MessageManager>.Instance.SendMessage(MessageType.StartWave);
+        Engine.Run(5.3f);
+        Assert.NotEmpty(ConfigManager.Instance.enemylist);
+        Singleton<MessageManager>.Instance.SendMessage(MessageType.StopWave);
+        Engine.Run(10);
+        Assert.Empty(ConfigManager.Instance.enemylist);
+        Assert.Equal(0, GameObject.Find("GameConller")?.transform.childCount ?? 0);
+    }
+
+    [Fact]
     public void FrameAnimation_LoopsOrPlaysOnceThenCallsBack()
     {
         Scene.Reset();
