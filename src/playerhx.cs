@@ -110,7 +110,7 @@ public class playerhx : Player
     {
         base.BeAtt(att);
         hp = hp - att;
-        if (hp <= 0)
+        if (hp <= 0 && hp + att > 0)
         {
             ConfigManager.Instance.playerlist.Remove(this.gameObject);
             ConfigManager.Instance.losecount++;

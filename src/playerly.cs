@@ -126,7 +126,7 @@ public class playerly : Player
     {
         base.BeAtt(att);
         hp = hp - att;
-        if (hp <= 0)
+        if (hp <= 0 && hp + att > 0)
         {
             ConfigManager.Instance.playerlist.Remove(this.gameObject);
             ConfigManager.Instance.losecount++;

@@ -99,7 +99,7 @@ public class playertz : Player
     {
         base.BeAtt(att);
         hp -= att;
-        if (hp<=0)
+        if (hp<=0 && hp+att>0)
         {
             Singleton<ConfigManager>.Instance.playerlist.Remove(gameObject);
             Singleton<ConfigManager>.Instance.losecount++;

@@ -133,7 +133,7 @@ public class playerxm : Player
     {
         base.BeAtt(att);
         hp -= att;
-        if (hp<=0)
+        if (hp<=0 && hp+att>0)
         {
             Singleton<ConfigManager>.Instance.playerlist.Remove(gameObject);
             Singleton<ConfigManager>.Instance.losecount++;

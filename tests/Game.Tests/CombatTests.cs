@@ -137,6 +137,7 @@ public class CombatTests
         Field();
         GameObject soldier = Soldier("tz");
         soldier.GetComponent<Player>().BeAtt(65);
+        soldier.GetComponent<Player>().BeAtt(65);
         Assert.Empty(ConfigManager.Instance.playerlist);
         Assert.Equal(1, ConfigManager.Instance.losecount);
         Engine.Step();
