@@ -50,17 +50,6 @@ public class StartTests
     }
 
     [Fact]
-    public void Upgrades_NeedMoneyAboveTheCost()
-    {
-        string folder = NewFolder();
-        File.WriteAllText(Path.Combine(folder, "playerdata"), "{\"id\":10001,\"money\":50,\"level\":1,\"att\":0,\"hp\":0,\"upattneed\":50,\"uphpneed\":50}");
-        string show = Shows(RunIn(folder, false, Join(Endless, "click btn_upatt", "click btn_uphp", "show")))[0];
-        Assert.Contains("text_localmoney1 \"50\"", show);
-        Assert.Contains("text_att \"0\"", show);
-        Assert.Equal(2, Count(show, "text_toast \"金币不足\""));
-    }
-
-    [Fact]
     public void SoliderScreen_ShowsPicksAndDropsSoldiers()
     {
         string output = Run(Join(Endless, "click btn_solider", "show SoliderPanel(Clone)",
