@@ -307,6 +307,7 @@ namespace UnityEngine
         static void Physics(float dt)
         {
             List<BoxCollider2D> boxes = new List<BoxCollider2D>();
+            List<bool> bodies = new List<bool>();
             foreach (GameObject go in ActiveObjects())
             {
                 Rigidbody2D body = go.GetComponent<Rigidbody2D>();
@@ -319,6 +320,7 @@ namespace UnityEngine
                 if (box != null)
                 {
                     boxes.Add(box);
+                    bodies.Add(body != null);
                 }
             }
             HashSet<(int, int)> now = new HashSet<(int, int)>();
@@ -328,7 +330,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
                     GameObject a = boxes[i].gameObject, b = boxes[j].gameObject;
-                    if (a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null)
+                    if (!bodies[i] && !bodies[j])
                     {
                         continue;
                     }
