@@ -56,7 +56,7 @@ public class AdSdkMgr233
     {
         Debug.Log("call ShowInterstitialAd method");
         Meta.Ad.IAdCallback callback = new Meta.Ad.IAdCallback();
-        callback.OnAdShow += this.OnInterstitiailAdShowCallback;
+        callback.OnAdShow += () => { OnInterstitiailAdShowCallback(); onSucc?.Invoke(); };
         callback.OnAdShowFailed += this.OnInterstitiailAdShowFailedCallback;
         callback.OnAdClick += this.OnInterstitiailAdClickCallback;
         callback.OnAdClose += () => { OnInterstitiailAdCloseCallback(); onClose?.Invoke(); };

@@ -38,6 +38,7 @@ public class WaveController : MonoBehaviour
     void ClearData()
     {
         StopAllCoroutines();
+        wavenum = 0;
         Singleton<ConfigManager>.Instance.InitCount();
 
         for (int i = 0; i < Singleton<ConfigManager>.Instance.playerlist.Count; i++)

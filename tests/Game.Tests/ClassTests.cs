@@ -26,8 +26,9 @@ public class ClassTests
         test.ShowInterstitial();
         Environment.SetEnvironmentVariable("META_AD_NO_FILL", "1");
         test.ShowVideo();
+        test.ShowInterstitial();
         Environment.SetEnvironmentVariable("META_AD_NO_FILL", null);
-        Assert.Equal("视频成功\n插屏关闭\n视频失败\n", log.text);
+        Assert.Equal("视频成功\n插屏成功\n插屏关闭\n视频失败\n插屏关闭\n", log.text);
     }
 
     [Fact]

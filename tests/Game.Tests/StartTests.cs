@@ -151,7 +151,8 @@ public class StartTests
     public void EndlessResult_ContinueClearsTheGameAndReturnsToChoosePanel()
     {
         string output = Run(Join(Endless, Pick(0), "click btn_start", "click bottomtoggle(Clone)", "tap 0 540",
-            "wait 80", "show AloneFinalTips(Clone)", "click btn_continue", "show", "click btn_alone", "show"));
+            "wait 80", "show AloneFinalTips(Clone)", "click btn_continue", "show", "click btn_alone", "show",
+            Pick(0), "click btn_start", "wait 0.5", "show MainPanel(Clone)"));
         Assert.Contains("text_losenum \"1\"", Shows(output, "AloneFinalTips(Clone)")[0]);
         string choose = Shows(output)[0];
         Assert.Contains("ChoosePanel(Clone)", choose);
@@ -160,6 +161,10 @@ public class StartTests
         Assert.DoesNotContain("player_", choose);
         Assert.DoesNotContain("enemy_", choose);
         Assert.Equal(5, Count(Shows(output)[1], "aloneitem1(Clone)"));
+        // The next endless game starts again from the first wave, its clock at 0.
+        string next = Shows(output, "MainPanel(Clone)")[0];
+        Assert.Contains("text_wave \"第 1 波\"", next);
+        Assert.Contains("text_time \"00 : 00\"", next);
     }
 
     [Theory]
