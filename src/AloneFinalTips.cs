@@ -43,12 +43,17 @@ public class AloneFinalTips : UIBase
     {
         base.Show();
         transform.SetAsLastSibling();
+        // onClose also runs after an ad that showed and closed, so the toast is kept for an ad that failed.
+        bool shown = false;
         AdSdkMgr233.inst.ShowInterstitialAd(() =>
         {
-            
+            shown = true;
         }, () =>
         {
-            Toast.ShowText("广告拉取失败");
+            if (!shown)
+            {
+                Toast.ShowText("广告拉取失败");
+            }
         });
     }
 }

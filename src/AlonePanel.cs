@@ -75,7 +75,7 @@ public class AlonePanel : UIBase
         });
         btn_upatt.onClick.AddListener(() =>
         {
-            if (Singleton<ConfigManager>.Instance.playerData.money> Singleton<ConfigManager>.Instance.playerData.upattneed)
+            if (Singleton<ConfigManager>.Instance.playerData.money>= Singleton<ConfigManager>.Instance.playerData.upattneed)
             {
                 Singleton<ConfigManager>.Instance.playerData.money -= Singleton<ConfigManager>.Instance.playerData.upattneed;
                 Singleton<ConfigManager>.Instance.playerData.upattneed += 18;
@@ -88,7 +88,7 @@ public class AlonePanel : UIBase
         });
         btn_uphp.onClick.AddListener(() =>
         {
-            if (Singleton<ConfigManager>.Instance.playerData.money > Singleton<ConfigManager>.Instance.playerData.uphpneed)
+            if (Singleton<ConfigManager>.Instance.playerData.money >= Singleton<ConfigManager>.Instance.playerData.uphpneed)
             {
                 Singleton<ConfigManager>.Instance.playerData.money -= Singleton<ConfigManager>.Instance.playerData.uphpneed;
                 Singleton<ConfigManager>.Instance.playerData.uphpneed += 16;

@@ -21,7 +21,7 @@ public class EnemyAmmo : MonoBehaviour
     private void Addlammosprite()
     {
         //遍历取出
-        for (int i = 1; i < 3; i++)
+        for (int i = 1; i < 2; i++)
         {
             Sprite spr = Resources.Load<Sprite>("Sprite/lammo/" + i);
             lammosprilist.Add(spr);

@@ -43,12 +43,12 @@ public class FrameAnimation : MonoBehaviour
 
         if (loop)
         {
-            // Wrapping subtracts one full cycle from both index and time so the remainder carries
+            // Wrapping takes whole cycles off both index and time so the remainder carries
             // over. With 3 frames at 0.65 s this gives frame 0 and playTime 0.05.
             if (frame >= frames.Count)
             {
-                frame -= frames.Count; 
-                playTime -= duration * frames.Count;
+                frame %= frames.Count; 
+                playTime %= duration * frames.Count;
             }
             sprite = frames[frame];
             this.gameObject.GetComponent<Image>().sprite = sprite;

@@ -148,7 +148,9 @@ public class SoliderPanel : UIBase
         } );
         btn_choose.onClick.AddListener(() =>
         {
-            if (!item.islock)
+            // A pick is dropped at any time, but a new one is taken only while fewer than 5 are picked.
+            bool canchoose = !item.islock && (item.bechoose || model.solideritemlist.Count < 5);
+            if (canchoose)
             {
                 item.bechoose=!item.bechoose;
                 img_dui.gameObject.SetActive(item.bechoose);
@@ -165,7 +167,7 @@ public class SoliderPanel : UIBase
 
                 img_jianying.SetNativeSize();
             }
-            if (model.solideritemlist.Count < 5 && !item.islock)
+            if (canchoose)
             {
                 if (item.bechoose)
                 {

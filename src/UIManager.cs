@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
@@ -98,7 +99,8 @@ public class UIManager : Singleton<UIManager>
                         if (stacks.Count > 0)
                         {
                             allpanel[name].Hide();
-                            stacks.Pop();
+                            // The closed panel leaves the stack wherever it lies; the others keep their order.
+                            stacks = new Stack<UIBase>(stacks.Where(panel => panel != allpanel[name]).Reverse());
                         }
                         continue;
                 }

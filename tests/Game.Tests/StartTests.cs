@@ -56,7 +56,8 @@ public class StartTests
             "click solideritem(Clone) 5", "click btn_choose", "show SoliderPanel(Clone)",
             "click solideritem(Clone) 1", "click btn_choose", "show SoliderPanel(Clone)",
             "click aloneitem(Clone)", "show SoliderPanel(Clone)",
-            "click btn_choose", "click btn_return", "show"));
+            "click btn_choose", "click btn_return", "show",
+            Pick(0, 2, 3, 4), "click btn_solider", "click solideritem(Clone) 2", "click btn_choose", "show SoliderPanel(Clone)"));
         var shows = Shows(output, "SoliderPanel(Clone)");
         Assert.Equal(8, Count(shows[0], "solideritem(Clone)"));
         Assert.Equal(3, Count(shows[0], "img_lock"));
@@ -77,6 +78,9 @@ public class StartTests
         Assert.DoesNotContain("SoliderPanel", alone);
         Assert.Equal(1, Count(alone, "aloneitem2(Clone)"));
         Assert.Equal(4, Count(alone, "aloneitem1(Clone)"));
+        // With five picked, a pick is still dropped from the list.
+        Assert.Equal(4, Count(shows[4], "aloneitem(Clone)"));
+        Assert.DoesNotContain("img_dui", shows[4]);
     }
 
     [Fact]
@@ -139,12 +143,14 @@ public class StartTests
     [Fact]
     public void Base_FallsUnderEnemyFireAndEndsTheEndlessGame()
     {
-        string output = Run(Join(Endless, Pick(0), "click btn_start", "wait 15", "show MainPanel(Clone)", "wait 60", "show"));
+        string output = Run(Join(Endless, Pick(0), "click btn_start", "wait 15", "show MainPanel(Clone)", "wait 42", "show"));
         Assert.Matches("img_hpbg\n *img_hp fill 0\\.[0-9]", Shows(output, "MainPanel(Clone)")[0]);
         string result = Shows(output)[0];
         Assert.Contains("AloneFinalTips(Clone)", result);
         Assert.Contains("text_enemynum \"0\"", result);
         Assert.Contains("text_losenum \"0\"", result);
+        // The panel's interstitial showed, so no failure toast.
+        Assert.DoesNotContain("Toast", result);
     }
 
     [Fact]
