@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
-public class palyerwy : Player
+public class playerwy : Player
 {
     private Vector3 startpos;
     public Image img_hp;
