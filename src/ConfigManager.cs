@@ -156,7 +156,7 @@ public class ConfigManager : Singleton<ConfigManager>
        soliderDatalist = JsonConvert.DeserializeObject<List<SoliderData>>(jsondata);
     }
 
-    public GameObject SearchFsatest(Player player)
+    public GameObject SearchNearest(Player player)
     {
         float minnum = 10000;
         int key = 0;
@@ -172,7 +172,7 @@ public class ConfigManager : Singleton<ConfigManager>
     }
 
     private GameObject room;
-    public GameObject SearchFsatest(Enemy enemy)
+    public GameObject SearchNearest(Enemy enemy)
     {
         if (playerlist.Count==0)
         {

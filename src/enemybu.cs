@@ -132,7 +132,7 @@ public class enemybu : Enemy
         GameObject gameO = GameObject.Instantiate(ammo, canvas.transform);
         gameO.transform.position = ammopos.transform.position;
         gameO.GetComponent<EnemyAmmo>().spritelist = "lammo";
-        gameO.GetComponent<EnemyAmmo>().target = Singleton<ConfigManager>.Instance.SearchFsatest(this);
+        gameO.GetComponent<EnemyAmmo>().target = Singleton<ConfigManager>.Instance.SearchNearest(this);
         gameO.GetComponent<EnemyAmmo>().damage = att;
         gameO.GetComponent<EnemyAmmo>().isloop = false;
     }

@@ -151,7 +151,7 @@ public class enemyey : Enemy
         GameObject gameO = GameObject.Instantiate(ammo, canvas.transform);
         gameO.transform.position = ammopos.transform.position;
         gameO.GetComponent<enemyeyammo>().damage = att;
-        gameO.GetComponent<enemyeyammo>().target = Singleton<ConfigManager>.Instance.SearchFsatest(this);
+        gameO.GetComponent<enemyeyammo>().target = Singleton<ConfigManager>.Instance.SearchNearest(this);
         gameO.GetComponent<enemyeyammo>().spritelist = "eyammo";
         gameO.GetComponent<enemyeyammo>().isloop = false;
     }

@@ -129,7 +129,7 @@ public class enemyhx : Enemy
         gameO.GetComponent<enemyhxammo>().damage = att;
         if (Singleton<ConfigManager>.Instance.playerlist.Count > 0)
         {
-            gameO.GetComponent<enemyhxammo>().target = Singleton<ConfigManager>.Instance.SearchFsatest(this);
+            gameO.GetComponent<enemyhxammo>().target = Singleton<ConfigManager>.Instance.SearchNearest(this);
         }
     }
     private void Attack1()

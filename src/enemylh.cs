@@ -127,7 +127,7 @@ public class enemylh : Enemy
         GameObject localammo = Instantiate(ammo, canvas.transform);
         localammo.transform.position = ammopos.transform.position;
         localammo.GetComponent<enemylhammo>().damage = att;
-        localammo.GetComponent<enemylhammo>().target = ConfigManager.Instance.SearchFsatest(this);
+        localammo.GetComponent<enemylhammo>().target = ConfigManager.Instance.SearchNearest(this);
     }
     private void Attack1() //没花时发射兰花蚁子弹
     {

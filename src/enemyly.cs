@@ -146,17 +146,17 @@ public class enemyly : Enemy
         GameObject localammo = Instantiate(ammo, canvas.transform);
         localammo.transform.position = ammopos.transform.position;
         localammo.GetComponent<enemylyammo>().damage = att;
-        localammo.GetComponent<enemylyammo>().target = ConfigManager.Instance.SearchFsatest(this);
+        localammo.GetComponent<enemylyammo>().target = ConfigManager.Instance.SearchNearest(this);
 
         GameObject localammo1 = Instantiate(ammo, canvas.transform); //定时发射子弹
         localammo1.transform.position = ammopos1.transform.position;
         localammo1.GetComponent<enemylyammo>().damage = att;
-        localammo1.GetComponent<enemylyammo>().target = ConfigManager.Instance.SearchFsatest(this);
+        localammo1.GetComponent<enemylyammo>().target = ConfigManager.Instance.SearchNearest(this);
 
         GameObject localammo2 = Instantiate(ammo, canvas.transform); //定时发射子弹
         localammo2.transform.position = ammopos2.transform.position;
         localammo2.GetComponent<enemylyammo>().damage = att;
-        localammo2.GetComponent<enemylyammo>().target = ConfigManager.Instance.SearchFsatest(this);
+        localammo2.GetComponent<enemylyammo>().target = ConfigManager.Instance.SearchNearest(this);
     }
     #endregion
 

@@ -121,7 +121,7 @@ public class enemytz : Enemy
         gameObject.GetComponent<FrameAnimation>().playAnim("tzammo", true); //甜脂蚜虫播放攻击动画
         if (ConfigManager.Instance.playerlist.Count > 0) //有花的情况下就会发射子弹
         {
-            ConfigManager.Instance.SearchFsatest(this).GetComponent<Player>().BeAtt(att);
+            ConfigManager.Instance.SearchNearest(this).GetComponent<Player>().BeAtt(att);
         }
         else  //没花的情况下就会发射子弹打主角
         {

@@ -67,7 +67,7 @@ public class enemywy : Enemy
                 }
                 if (ConfigManager.Instance.playerlist.Count > 0)
                 {
-                    if (transform.position.x <= ConfigManager.Instance.SearchFsatest(this).transform.position.x)
+                    if (transform.position.x <= ConfigManager.Instance.SearchNearest(this).transform.position.x)
                     {
                         state = State.Att;
                     }

@@ -126,7 +126,7 @@ public class enemyxm : Enemy
         GameObject localammo = Instantiate(ammo, canvas.transform);
         localammo.transform.position = ammopos.transform.position;
         localammo.GetComponent<enemyxmammo>().damage = att;
-        localammo.GetComponent<enemyxmammo>().target = ConfigManager.Instance.SearchFsatest(this);
+        localammo.GetComponent<enemyxmammo>().target = ConfigManager.Instance.SearchNearest(this);
     }
     private void Attack1() //没花时发射西瓜灯蚜虫子弹
     {

@@ -123,7 +123,7 @@ public class playerbu : Player
         GameObject ammoi = Instantiate(ammo, canvas.transform);
         ammoi.transform.position = ammopos.transform.position;
          ammoi.GetComponent<Ammo>().damage = att;
-        ammoi.GetComponent<Ammo>().target = ConfigManager.Instance.SearchFsatest(this);
+        ammoi.GetComponent<Ammo>().target = ConfigManager.Instance.SearchNearest(this);
         ammoi.GetComponent<Ammo>().spritelist = "eyammo";
         ammoi.GetComponent<Ammo>().isloop = false;
     }

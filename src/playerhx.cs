@@ -102,7 +102,7 @@ public class playerhx : Player
         ammoi.GetComponent<playerhxammo>().damage = att;
         if (ConfigManager.Instance.enemylist.Count > 0)
         {
-            ammoi.GetComponent<playerhxammo>().target = ConfigManager.Instance.SearchFsatest(this);
+            ammoi.GetComponent<playerhxammo>().target = ConfigManager.Instance.SearchNearest(this);
         }
 
     }

@@ -110,7 +110,7 @@ public class playerl : Player
         ammoi.GetComponent<playerlammo>().spritelist="lammo";
         if (ConfigManager.Instance.enemylist.Count > 0)
         {
-            ammoi.GetComponent<playerlammo>().target = ConfigManager.Instance.SearchFsatest(this);
+            ammoi.GetComponent<playerlammo>().target = ConfigManager.Instance.SearchNearest(this);
         }
         
         ammoi.GetComponent<playerlammo>().damage = att;

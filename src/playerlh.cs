@@ -101,7 +101,7 @@ public class playerlh : Player
         ammoi.GetComponent<playerlhammo>().damage = att;
         if (ConfigManager.Instance.enemylist.Count > 0)
         {
-            ammoi.GetComponent<playerlhammo>().target = ConfigManager.Instance.SearchFsatest(this);
+            ammoi.GetComponent<playerlhammo>().target = ConfigManager.Instance.SearchNearest(this);
         }
     }
     public override void BeAtt(int att)

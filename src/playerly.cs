@@ -103,7 +103,7 @@ public class playerly : Player
         ammoi1.GetComponent<playerlyammo>().damage = att;
         if (ConfigManager.Instance.enemylist.Count > 0)
         {
-            ammoi1.GetComponent<playerlyammo>().target = ConfigManager.Instance.SearchFsatest(this);
+            ammoi1.GetComponent<playerlyammo>().target = ConfigManager.Instance.SearchNearest(this);
         }
 
         GameObject ammoi2 = Instantiate(ammo, canvas.transform);
@@ -111,7 +111,7 @@ public class playerly : Player
         ammoi2.GetComponent<playerlyammo>().damage = att;
         if (ConfigManager.Instance.enemylist.Count > 0)
         {
-            ammoi2.GetComponent<playerlyammo>().target = ConfigManager.Instance.SearchFsatest(this);
+            ammoi2.GetComponent<playerlyammo>().target = ConfigManager.Instance.SearchNearest(this);
         }
 
         GameObject ammoi3 = Instantiate(ammo, canvas.transform);
@@ -119,7 +119,7 @@ public class playerly : Player
         ammoi3.GetComponent<playerlyammo>().damage = att;
         if (ConfigManager.Instance.enemylist.Count > 0)
         {
-            ammoi3.GetComponent<playerlyammo>().target = ConfigManager.Instance.SearchFsatest(this);
+            ammoi3.GetComponent<playerlyammo>().target = ConfigManager.Instance.SearchNearest(this);
         }
     }
     public override void BeAtt(int att)

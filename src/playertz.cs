@@ -121,7 +121,7 @@ public class playertz : Player
         if (Singleton<ConfigManager>.Instance.enemylist.Count>0)
         {
             gameObject.GetComponent<AudioSource>().Play();
-            Singleton<ConfigManager>.Instance.SearchFsatest(this).GetComponent<Enemy>().BeAtt(att);
+            Singleton<ConfigManager>.Instance.SearchNearest(this).GetComponent<Enemy>().BeAtt(att);
         }
     }
 

@@ -54,7 +54,7 @@ public class playerwy : Player
                 {
                     localammo = Instantiate(ammo, ammopos.transform, false);
                 }
-                if (ConfigManager.Instance.enemylist.Count>0&&transform.position.x >ConfigManager.Instance.SearchFsatest(this).transform.position.x)
+                if (ConfigManager.Instance.enemylist.Count>0&&transform.position.x >ConfigManager.Instance.SearchNearest(this).transform.position.x)
                 {
                         state = State.Att;
                    

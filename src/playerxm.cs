@@ -125,7 +125,7 @@ public class playerxm : Player
         // target destroys itself on its next Update.
         if (Singleton<ConfigManager>.Instance.enemylist.Count>0)
         {
-            ammoobj.GetComponent<playerxmammo>().target = Singleton<ConfigManager>.Instance.SearchFsatest(this);
+            ammoobj.GetComponent<playerxmammo>().target = Singleton<ConfigManager>.Instance.SearchNearest(this);
         }
     }
 
