@@ -30,7 +30,7 @@ public class MainPanel : UIBase
         Singleton<MessageManager>.Instance.AddListenner(MessageType.RefreshToggle,RefreshToggle);
         Singleton<MessageManager>.Instance.AddListenner(MessageType.Click,Click);
         Singleton<MessageManager>.Instance.AddListenner(MessageType.ChooseBottomlist,ChooseBottomlist);
-        RefershBottomtoggle();
+        RefreshBottomtoggle();
         btn_help.onClick.AddListener(() =>
         {
             AdSdkMgr233.inst.ShowVideoAd(() =>
@@ -58,7 +58,7 @@ public class MainPanel : UIBase
 
     private void RefreshToggle(object obj)
     {
-        RefershBottomtoggle();
+        RefreshBottomtoggle();
     }
 
     private IEnumerator callFriend()
@@ -123,7 +123,7 @@ public class MainPanel : UIBase
         choosetoggle = resultstr[0] as bottomtoggle;
     }
 
-    private void RefershBottomtoggle()
+    private void RefreshBottomtoggle()
     {
         for (int i = 0; i < bottomtogglelist.Count; i++)
         {
@@ -209,7 +209,7 @@ public class MainPanel : UIBase
 
         if (bottomparent.childCount==0)
         {
-            RefershBottomtoggle();
+            RefreshBottomtoggle();
         }
         Singleton<ConfigManager>.Instance.time += Time.deltaTime;
     }

@@ -28,7 +28,7 @@ public class SoliderModel : ModelBase
     /// <summary>
     /// Removing a name that is absent does nothing.
     /// </summary>
-    public void SilSolideritemlist(string item)
+    public void RemoveSolideritemlist(string item)
     {
         if (solideritemlist.ContainsKey(item))
         {

@@ -57,7 +57,7 @@ public class SoliderPanel : UIBase
             }
         }
 
-        model.SilSolideritemlist(name);
+        model.RemoveSolideritemlist(name);
         if (item.name == name && !item.islock)
         {
             item.bechoose = false;
@@ -183,7 +183,7 @@ public class SoliderPanel : UIBase
                 }
                 else
                 {
-                    model.SilSolideritemlist(item.name);
+                    model.RemoveSolideritemlist(item.name);
                     for (int i = 0; i < leftparent.childCount; i++)
                     {
                         if (leftparent.GetChild(i).gameObject.GetComponent<solideritem>().name == item.name)
