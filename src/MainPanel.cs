@@ -71,10 +71,10 @@ public class MainPanel : UIBase
                 if (i < 4)
                 {
                     var y = UnityEngine.Random.Range(-320, 322);
-                    GameObject gameObject = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "player_" + Singleton<ConfigManager>.Instance.soliderDatalist[i]
+                    GameObject go = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "player_" + Singleton<ConfigManager>.Instance.soliderDatalist[i]
                             .name), cas.transform, false);
-                    gameObject.transform.localPosition=new Vector3(-960, y,0);
-                    Singleton<ConfigManager>.Instance.playerlist.Add(gameObject);
+                    go.transform.localPosition=new Vector3(-960, y,0);
+                    Singleton<ConfigManager>.Instance.playerlist.Add(go);
                     yield return new WaitForSeconds(.4f);
 
                 }
@@ -88,10 +88,10 @@ public class MainPanel : UIBase
             if (i > 4)
             {
                 var y = UnityEngine.Random.Range(-320, 322);
-                GameObject gameObject = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "player_" + Singleton<ConfigManager>.Instance.soliderDatalist[i]
+                GameObject go = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "player_" + Singleton<ConfigManager>.Instance.soliderDatalist[i]
                         .name), cas.transform, false);
-                gameObject.transform.localPosition=new Vector3(-960, y,0);
-                Singleton<ConfigManager>.Instance.playerlist.Add(gameObject);
+                go.transform.localPosition=new Vector3(-960, y,0);
+                Singleton<ConfigManager>.Instance.playerlist.Add(go);
                 yield return new WaitForSeconds(.4f);
 
             }
@@ -111,16 +111,16 @@ public class MainPanel : UIBase
         {
             var x = UnityEngine.Random.Range(1420, 1920);
             var y = UnityEngine.Random.Range(300, 880);
-            GameObject gameObject = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "helpboom"), cas.transform, false);
-            gameObject.transform.position = new Vector3(x, y);
+            GameObject go = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "helpboom"), cas.transform, false);
+            go.transform.position = new Vector3(x, y);
             yield return new WaitForSeconds(0.1f);
 
         }
     }
     private void ChooseBottomlist(object obj)
     {
-        var resultstr = obj as object[];
-        choosetoggle = resultstr[0] as bottomtoggle;
+        var arr = obj as object[];
+        choosetoggle = arr[0] as bottomtoggle;
     }
 
     private void RefreshBottomtoggle()
@@ -141,16 +141,16 @@ public class MainPanel : UIBase
 
     private void Click(object obj)
     {
-        var resultstr = obj as object[];
-        float y = (float.Parse(resultstr[0].ToString()) - 540);
+        var arr = obj as object[];
+        float y = (float.Parse(arr[0].ToString()) - 540);
         if (choosetoggle != null)
         {
             if (engine >= choosetoggle.need)
             {
                 engine -= choosetoggle.need;
-                GameObject gameObject = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "player_" + choosetoggle.name), cas.transform, false);
-                gameObject.transform.localPosition=new Vector3(-960, y,0);
-                Singleton<ConfigManager>.Instance.playerlist.Add(gameObject);
+                GameObject go = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "player_" + choosetoggle.name), cas.transform, false);
+                go.transform.localPosition=new Vector3(-960, y,0);
+                Singleton<ConfigManager>.Instance.playerlist.Add(go);
             }
             else
             {

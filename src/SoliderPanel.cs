@@ -81,8 +81,8 @@ public class SoliderPanel : UIBase
 
     private void ChooseSolider(object obj)
     {
-        var resultstr = obj as object[];
-        item = resultstr[0] as solideritem;
+        var arr = obj as object[];
+        item = arr[0] as solideritem;
         img_dui.gameObject.SetActive(item.bechoose);
         if (!item.islock)
         {
@@ -212,14 +212,14 @@ public class SoliderPanel : UIBase
     {
         foreach (string key in model.solideritemlist.Keys)
         {
-            GameObject gameObject = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "aloneitem"), rightparent, false);
-            gameObject.GetComponent<aloneitem>().InitData(key);
-            gamelist.Add(gameObject);
+            GameObject go = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "aloneitem"), rightparent, false);
+            go.GetComponent<aloneitem>().InitData(key);
+            gamelist.Add(go);
         }
         for (int i = 0; i < 5-model.solideritemlist.Count; i++)
         {
-            GameObject gameObject = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "aloneitem1"), rightparent, false);
-            gamelist.Add(gameObject);
+            GameObject go = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "aloneitem1"), rightparent, false);
+            gamelist.Add(go);
         }
     }
 
@@ -227,9 +227,9 @@ public class SoliderPanel : UIBase
     {
         for (int i = 0; i < 8; i++)
         {
-            GameObject gameObject = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "solideritem"), leftparent, false);
-            gameObject.GetComponent<solideritem>().InitData(Singleton<ConfigManager>.Instance.soliderDatalist[i]);
-            itemlist.Add(gameObject);
+            GameObject go = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "solideritem"), leftparent, false);
+            go.GetComponent<solideritem>().InitData(Singleton<ConfigManager>.Instance.soliderDatalist[i]);
+            itemlist.Add(go);
         }
     }
    

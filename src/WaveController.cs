@@ -101,8 +101,8 @@ public class WaveController : MonoBehaviour
             {
                 yield return new WaitForSeconds(0.2f);
                 GameObject item = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "enemy_" + Singleton<ConfigManager>.Instance.wavedata.enemy[i].enemyname), cas);
-                float x = UnityEngine.Random.Range(-250, 250);
-                item.transform.localPosition = new Vector3(960, x, 0);
+                float y = UnityEngine.Random.Range(-250, 250);
+                item.transform.localPosition = new Vector3(960, y, 0);
                 Singleton<ConfigManager>.Instance.enemylist.Add(item);
             }
             yield return new WaitForSeconds(2);
@@ -128,8 +128,8 @@ public class WaveController : MonoBehaviour
             {
                 yield return new WaitForSeconds(0.2f);
                 GameObject item = Instantiate(Singleton<ResourcesManager>.Instance.ResourcesLoad<GameObject>(ResourcesType.Item, "enemy_" + Singleton<ConfigManager>.Instance.wavedata.enemy[i].enemyname), cas);
-                float x = UnityEngine.Random.Range(-250, 250);
-                item.transform.localPosition = new Vector3(960, x, 0);
+                float y = UnityEngine.Random.Range(-250, 250);
+                item.transform.localPosition = new Vector3(960, y, 0);
                 Singleton<ConfigManager>.Instance.enemylist.Add(item);
             }
             yield return new WaitForSeconds(2);
