@@ -119,7 +119,7 @@ public class enemyey : Enemy
                 time += Time.deltaTime;
                 if (time >= 1)
                 {
-                    gameObject.GetComponent<FrameAnimation>().playAnim("eylaugh", transform);
+                    gameObject.GetComponent<FrameAnimation>().playAnim("eylaugh", true);
                     if (Singleton<ConfigManager>.Instance.playerlist.Count > 0)
                     {
                         Fire(att);

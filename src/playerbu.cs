@@ -68,7 +68,7 @@ public class playerbu : Player
     public override void Move()
     {
         base.Move();
-        gameObject.GetComponent<FrameAnimation>().playAnim("ey", true); ;
+        gameObject.GetComponent<FrameAnimation>().playAnim("ey", true);
     }
     void Update()
     {
